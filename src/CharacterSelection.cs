@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class CharacterSelection : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+		RALNELOR.Instance.LogEvent ("character_selection");
+	}
+
+	public void onButtonClick (GameObject Level)
+	{
+		// The button's object name must match a scene name.
+		Application.LoadLevel (Level.name);
+	}
+	
+}
