@@ -5,7 +5,7 @@ public class CharacterSelection : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		RALNELOR.Instance.LogEvent ("character_selection");
+		DMAD.Instance.LogEvent ("character_selection");
 	}
 
 	public void onButtonClick (GameObject Level)

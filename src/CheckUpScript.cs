@@ -7,7 +7,7 @@ public class CheckUpScript : MonoBehaviour
 	public GameObject Clock;
 	void Awake()
 	{
-		RALNELOR.Instance.LogEvent ("CheckUpScene");
+		DMAD.Instance.LogEvent ("CheckUpScene");
 		if (GameManager.Instance.isExpert) {
 			// Invoke with zero delay shows the clock on a later frame, not inside Awake.
 			Invoke("ShowClock",0f);

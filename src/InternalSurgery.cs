@@ -6,7 +6,7 @@ public class InternalSurgery : MonoBehaviour
 	void Awake()
 	{
 		// Logs the scene and shows the clock only in expert mode.
-		RALNELOR.Instance.LogEvent ("InternalSurgery");
+		DMAD.Instance.LogEvent ("InternalSurgery");
 		if (GameManager.Instance.isExpert)
 			Clock.SetActive (true);
 		else

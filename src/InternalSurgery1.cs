@@ -8,7 +8,7 @@ public class InternalSurgery1 : MonoBehaviour
 	// Use this for initialization
 	void Awake()
 	{
-		RALNELOR.Instance.LogEvent ("InternalSurgery1");
+		DMAD.Instance.LogEvent ("InternalSurgery1");
 		if (GameManager.Instance.isExpert)
 			Clock.SetActive (true);
 		else

@@ -5,7 +5,7 @@ public class MSkinCutting : MonoBehaviour
 	public GameObject Clock;
 	void Awake()
 	{
-		RALNELOR.Instance.LogEvent ("SkinCuttingScene");
+		DMAD.Instance.LogEvent ("SkinCuttingScene");
 		if (GameManager.Instance.isExpert)
 			Clock.SetActive (true);
 		else

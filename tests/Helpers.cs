@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine's state is global, so tests run one at a time.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty engine with a kept camera and a fresh GameManager, and reads
+/// what the stand-ins print.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	readonly TextWriter console = Console.Out;
+	readonly StringWriter output = new StringWriter ();
+
+	protected GameTest ()
+	{
+		Host.Reset ();
+		typeof (GameManager).GetField ("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, null);
+		Console.SetOut (output);
+		var camera = Make ("Main Camera");
+		camera.AddComponent<Camera> ();
+		UnityEngine.Object.DontDestroyOnLoad (camera);
+	}
+
+	public void Dispose () => Console.SetOut (console);
+
+	protected string Printed => output.ToString ();
+
+	protected static GameObject Make (string name, GameObject parent = null, float x = 0f, float y = 0f, bool active = true)
+	{
+		var obj = new GameObject (name);
+		if (parent != null)
+			obj.transform.SetParent (parent.transform);
+		obj.transform.localPosition = new Vector3 (x, y);
+		obj.SetActive (active);
+		return obj;
+	}
+
+	// Children named 0, 1, 2, ... as the scenes index them.
+	protected static GameObject Row (string name, int count, GameObject parent = null, bool active = true)
+	{
+		var row = Make (name, parent);
+		for (int i = 0; i < count; i++)
+			Make (i.ToString (), row, i, 0f, active);
+		return row;
+	}
+
+	protected static GameObject Button (string name, GameObject target, string message, GameObject parent = null)
+	{
+		var obj = Make (name, parent);
+		var button = obj.AddComponent<tk2dButton> ();
+		obj.AddComponent<BoxCollider> ();
+		button.targetObject = target;
+		button.messageName = message;
+		return obj;
+	}
+
+	// A tray button: its child 0 shows while its tool is held, its mesh and pulse otherwise.
+	protected static GameObject TrayButton (string name = "button")
+	{
+		var obj = Make (name);
+		Make ("held", obj, active: false);
+		obj.AddComponent<MeshRenderer> ();
+		obj.AddComponent<ScaleTo> ().enabled = false;
+		return obj;
+	}
+
+	protected static GameObject Target (string name, float x = 0f, float y = 0f)
+	{
+		var obj = Make (name, null, x, y);
+		obj.AddComponent<BoxCollider> ();
+		return obj;
+	}
+
+	// Press on the tool, drag it onto the target and release.
+	protected static void DragOnto (GameObject tool, GameObject target)
+	{
+		Host.Press (tool);
+		Host.Drag (target.transform.position);
+		Host.Step ();
+		Host.Release ();
+	}
+}
