@@ -40,12 +40,16 @@ public abstract class GameTest : IDisposable
 		return obj;
 	}
 
-	// Children named 0, 1, 2, ... as the scenes index them.
-	protected static GameObject Row (string name, int count, GameObject parent = null, bool active = true)
+	// Children named 0, 1, 2, ... one unit apart, as the scenes index them; buttons when a target
+	// is given.
+	protected static GameObject Row (string name, int count, GameObject parent = null, bool active = true, GameObject target = null, string message = null)
 	{
 		var row = Make (name, parent);
-		for (int i = 0; i < count; i++)
-			Make (i.ToString (), row, i, 0f, active);
+		for (int i = 0; i < count; i++) {
+			var child = target == null ? Make (i.ToString (), row) : Button (i.ToString (), target, message, row);
+			child.transform.localPosition = new Vector3 (i, 0f);
+			child.SetActive (active);
+		}
 		return row;
 	}
 
@@ -58,6 +62,8 @@ public abstract class GameTest : IDisposable
 		button.messageName = message;
 		return obj;
 	}
+
+	protected static tk2dTextMesh Text (GameObject parent) => Make ("Text", parent).AddComponent<tk2dTextMesh> ();
 
 	// A tray button: its child 0 shows while its tool is held, its mesh and pulse otherwise.
 	protected static GameObject TrayButton (string name = "button")
@@ -74,6 +80,17 @@ public abstract class GameTest : IDisposable
 		var obj = Make (name, null, x, y);
 		obj.AddComponent<BoxCollider> ();
 		return obj;
+	}
+
+	// Taps a button that sends the message to a new script of the type; the scene that loads.
+	protected static string SceneAfterTap (System.Type script, string message, string buttonName = "Button")
+	{
+		var obj = Make (script.Name);
+		obj.AddComponent (script);
+		Host.Step ();
+		Host.Tap (Button (buttonName, obj, message));
+		Host.Step ();
+		return Application.loadedLevelName;
 	}
 
 	// Press on the tool, drag it onto the target and release.
