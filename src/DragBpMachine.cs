@@ -134,6 +134,10 @@ public class DragBpMachine : MonoBehaviour
         {
             this.count++;
             this.finalnum += 15;
+            if (this.count == 8)
+            {
+                base.Invoke("RemoveMachine", 0.5f);
+            }
             return;
         }
         base.Invoke("ShowAnim", 0.05f);

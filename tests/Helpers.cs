@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -92,6 +93,48 @@ public abstract class GameTest : IDisposable
 		Host.Step ();
 		return Application.loadedLevelName;
 	}
+
+	static readonly Type [] Parts = { typeof (BoxCollider), typeof (MeshRenderer), typeof (AudioSource), typeof (Animator), typeof (tk2dSprite), typeof (ScaleTo) };
+
+	// A tool in its tray spot with the parts tools look up on themselves.
+	protected static T Tool<T> (float x = 0f, float y = -4f) where T : MonoBehaviour
+	{
+		var tool = Make (typeof (T).Name, null, x, y);
+		foreach (var part in Parts)
+			tool.AddComponent (part);
+		return tool.AddComponent<T> ();
+	}
+
+	// Each object field not yet set becomes a hidden scene object named after it, with a child 0,
+	// both with the parts the scripts look up and a still pulse.
+	protected static T Fill<T> (T script) where T : MonoBehaviour
+	{
+		GameObject Scenic (string name, GameObject parent)
+		{
+			var obj = Make (name, parent, active: false);
+			foreach (var part in Parts)
+				obj.AddComponent (part);
+			obj.GetComponent<ScaleTo> ().enabled = false;
+			return obj;
+		}
+		foreach (var field in typeof (T).GetFields ().Where (f => f.FieldType == typeof (GameObject) && f.GetValue (script) == null)) {
+			var obj = Scenic (field.Name, null);
+			Scenic ("0", obj);
+			field.SetValue (script, obj);
+		}
+		Host.Step ();
+		return script;
+	}
+
+	// The expert clock with its Timer on child 0.
+	protected static GameObject Clock ()
+	{
+		var clock = Make ("Clock");
+		Make ("Time", clock).AddComponent<Timer> ();
+		return clock;
+	}
+
+	protected static bool Stopped (GameObject clock) => clock.transform.GetChild (0).GetComponent<Timer> ().stop;
 
 	// Press on the tool, drag it onto the target and release.
 	protected static void DragOnto (GameObject tool, GameObject target)
