@@ -41,14 +41,14 @@ public abstract class GameTest : IDisposable
 		return obj;
 	}
 
-	// Children named 0, 1, 2, ... one unit apart, as the scenes index them; buttons when a target
-	// is given.
-	protected static GameObject Row (string name, int count, GameObject parent = null, bool active = true, GameObject target = null, string message = null)
+	// Children named 0, 1, 2, ... spaced apart, as the scenes index them; buttons when a target is
+	// given.
+	protected static GameObject Row (string name, int count, GameObject parent = null, bool active = true, GameObject target = null, string message = null, float spacing = 1f)
 	{
 		var row = Make (name, parent);
 		for (int i = 0; i < count; i++) {
 			var child = target == null ? Make (i.ToString (), row) : Button (i.ToString (), target, message, row);
-			child.transform.localPosition = new Vector3 (i, 0f);
+			child.transform.localPosition = new Vector3 (i * spacing, 0f);
 			child.SetActive (active);
 		}
 		return row;
@@ -106,7 +106,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	// Each object field not yet set becomes a hidden scene object named after it, with a child 0,
-	// both with the parts the scripts look up and a still pulse.
+	// both with the parts the scripts look up, idle: pulse, animation and sound off.
 	protected static T Fill<T> (T script) where T : MonoBehaviour
 	{
 		GameObject Scenic (string name, GameObject parent)
@@ -114,7 +114,7 @@ public abstract class GameTest : IDisposable
 			var obj = Make (name, parent, active: false);
 			foreach (var part in Parts)
 				obj.AddComponent (part);
-			obj.GetComponent<ScaleTo> ().enabled = false;
+			obj.GetComponent<ScaleTo> ().enabled = obj.GetComponent<Animator> ().enabled = obj.GetComponent<AudioSource> ().enabled = false;
 			return obj;
 		}
 		foreach (var field in typeof (T).GetFields ().Where (f => f.FieldType == typeof (GameObject) && f.GetValue (script) == null)) {
