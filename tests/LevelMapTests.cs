@@ -139,16 +139,16 @@ public class LevelMapTests : GameTest
 	public void AfterPlayThePointerWalksOnFromTheNextLevelAndLaterLevelsUseTheSecondCharacter ()
 	{
 		GameManager.Instance.isFirstTime = true;
-		GameManager.Instance.CurrentLevel = 5;
-		GameManager.Instance.NextLevel = 6;
-		Map (8);
-		Host.Tap (Child (map.Levels, 8));
+		GameManager.Instance.CurrentLevel = 2;
+		GameManager.Instance.NextLevel = 3;
+		Map (5);
+		Host.Tap (Child (map.Levels, 5));
 		Host.Run (1.2f);
-		Assert.InRange (map.Pointer.transform.position.x, 6.5f, 8f);
+		Assert.InRange (map.Pointer.transform.position.x, 3.5f, 5f);
 		Host.Run (0.5f);
-		Assert.Equal (PointerSpot (8), map.Pointer.transform.position);
+		Assert.Equal (PointerSpot (5), map.Pointer.transform.position);
 		Assert.Equal (1, GameManager.Instance.characterID);
-		Assert.True (Child (panel, 8, 8, 1).activeSelf);
+		Assert.True (Child (panel, 8, 5, 1).activeSelf);
 	}
 
 	[Fact]
