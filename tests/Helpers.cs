@@ -54,6 +54,14 @@ public abstract class GameTest : IDisposable
 		return row;
 	}
 
+	// The child at each index in turn.
+	protected static GameObject Child (GameObject obj, params int [] path)
+	{
+		foreach (var i in path)
+			obj = obj.transform.GetChild (i).gameObject;
+		return obj;
+	}
+
 	protected static GameObject Button (string name, GameObject target, string message, GameObject parent = null)
 	{
 		var obj = Make (name, parent);

@@ -4,8 +4,6 @@ using Xunit;
 
 public class InternalToolTests : GameTest
 {
-	static GameObject Child (GameObject obj, int i) => obj.transform.GetChild (i).gameObject;
-
 	// Press on the tool, drag it to a point and release.
 	static void DragTo (MonoBehaviour tool, Vector3 point)
 	{

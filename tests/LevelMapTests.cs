@@ -42,13 +42,6 @@ public class LevelMapTests : GameTest
 		return map;
 	}
 
-	static GameObject Child (GameObject obj, params int [] path)
-	{
-		foreach (var i in path)
-			obj = obj.transform.GetChild (i).gameObject;
-		return obj;
-	}
-
 	static string TextOf (GameObject bar) => bar.transform.GetChild (0).GetComponent<tk2dTextMesh> ().text;
 
 	static Vector3 PointerSpot (int level) => new Vector3 (level - 0.05f, 0.4f);
