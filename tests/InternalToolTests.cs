@@ -418,6 +418,12 @@ public class InternalToolTests : GameTest
 			TrayButton (i.ToString ()).transform.SetParent (tongs.buttons.transform);
 		Fill (tongs);
 		tongs.Heart.transform.position = new Vector3 (0.5f, 1.5f);
+		// A release off the heart first: the tongs go back and can still clamp.
+		Host.Press (tongs.gameObject);
+		Host.Drag (new Vector3 (-3f, 0f));
+		Host.Step ();
+		Host.Release ();
+		Host.Run (0.3f);
 		DragOnto (tongs.gameObject, tongs.Pointer);
 		Assert.True (tongs.TongonHeart.activeSelf);
 		Host.Run (1.1f);

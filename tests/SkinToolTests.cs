@@ -282,6 +282,7 @@ public class SkinToolTests : GameTest
 		cream.Clock = Clock ();
 		Fill (cream);
 		cream.Wound.transform.position = new Vector3 (0.5f, 1f);
+		cream.Wound.SetActive (true);
 		cream.NextButton.SetActive (true);
 		DragOnto (cream.gameObject, cream.Wound);
 		Assert.True (cream.transform.GetChild (0).gameObject.activeSelf);

@@ -4,7 +4,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	// The box is the object's position plus center, size times the object's scale and its parents'.
+	// The box is the object's position plus center, size times the object's scale and its parents';
+	// an empty box at the origin while the collider is disabled or its object inactive.
 	public class BoxCollider : Behaviour
 	{
 		public Vector3 center;
@@ -12,6 +13,8 @@ namespace UnityEngine
 
 		public Bounds bounds {
 			get {
+				if (!enabled || !gameObject.activeInHierarchy)
+					return new Bounds ();
 				var s = size;
 				for (var t = transform; t != null; t = t.parent)
 					s = new Vector3 (s.x * System.Math.Abs (t.localScale.x), s.y * System.Math.Abs (t.localScale.y), s.z * System.Math.Abs (t.localScale.z));
