@@ -106,6 +106,7 @@ public class DragInjSuck : MonoBehaviour {
 						"time", 1f,
 						"easetype", iTween.EaseType.linear));
 					gameObject.GetComponent<AudioSource> ().enabled = true;
+					break;
 				}
 			}
 		}

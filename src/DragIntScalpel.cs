@@ -66,7 +66,7 @@ public class DragIntScalpel : MonoBehaviour
 		// Slides the next tool in and this scalpel off screen.
 		iTween.MoveTo(NextTool,iTween.Hash("x",0f,"time",0.5f,"easetype",iTween.EaseType.linear));
 		iTween.MoveTo(gameObject,iTween.Hash("x",-8f,"time",0.5f,"easetype",iTween.EaseType.linear));
-		Destroy (gameObject.GetComponent<DragScalpel> ());
+		Destroy (gameObject.GetComponent<DragIntScalpel> ());
 	}
 
 }

@@ -18,6 +18,8 @@ public class DragLazer : MonoBehaviour
 
     private void OnMouseDown()
     {
+		if (isDone)
+			return;
 
 		screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
 

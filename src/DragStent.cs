@@ -77,7 +77,7 @@ public class DragStent : MonoBehaviour
 		Pointer.transform.position = Openers.transform.GetChild (0).transform.position;
 		Pointer.SetActive (true);
 		Cut.SetActive (false);
-		Destroy (gameObject.GetComponent<DragScalpel> ());
+		Destroy (gameObject.GetComponent<DragStent> ());
 		gameObject.SetActive (false);
 	}
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Tissue tool with no lock flag, so it can be picked up again at any time. Wiping over Blood fades
-/// it out and fills the progress bar.
+/// Tissue tool that can be picked up again at any time until the blood is clean. Wiping over Blood
+/// fades it out and fills the progress bar.
 /// </summary>
 [RequireComponent(typeof(BoxCollider))]
 public class DragTissue : MonoBehaviour
@@ -17,9 +17,12 @@ public class DragTissue : MonoBehaviour
     public GameObject nextButton;
     public GameObject Buttons;
     public GameObject pbar;
+    private bool isDone;
 
     private void OnMouseDown()
     {
+        if (isDone)
+            return;
         screenPoint = Camera.main.WorldToScreenPoint(base.gameObject.transform.position);
         offset = base.gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
         base.gameObject.GetComponent<MeshRenderer>().enabled = true;
@@ -33,6 +36,8 @@ public class DragTissue : MonoBehaviour
 
     private void OnMouseUp()
     {
+        if (isDone)
+            return;
         iTween.MoveTo(base.gameObject, new Vector3(1.15f, -3.81f, 0f), 0.2f);
         base.gameObject.GetComponent<MeshRenderer>().enabled = false;
         button.transform.GetChild(0).gameObject.SetActive(false);
@@ -44,6 +49,8 @@ public class DragTissue : MonoBehaviour
 
     private void OnMouseDrag()
     {
+        if (isDone)
+            return;
         Vector3 position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(position) + offset;
         base.transform.position = mousePos;
@@ -63,6 +70,7 @@ public class DragTissue : MonoBehaviour
             else
             {
                 pbar.SetActive(false);
+                isDone = true;
                 onComplete();
             }
         }

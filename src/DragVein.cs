@@ -22,6 +22,12 @@ public class DragVein : MonoBehaviour {
 	
 	private bool isCollide;
 	
+	void Start()
+	{
+		// A step left unfinished in an earlier visit must not count here.
+		GameManager.Instance.veinCounter = 0;
+	}
+	
 	void OnMouseDown()
 	{
 		if(!isCollide)

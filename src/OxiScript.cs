@@ -37,6 +37,7 @@ public class OxiScript : MonoBehaviour
     public void OnMask()
     {
         base.gameObject.GetComponent<MeshRenderer>().enabled = false;
+        base.gameObject.GetComponent<BoxCollider>().enabled = false;
         OxiScreen.transform.GetChild(2).gameObject.SetActive(true);
         OxiScreen.transform.GetChild(0).gameObject.SetActive(true);
         // The mask phase lasts 3 s before AfterMask runs.

@@ -108,10 +108,13 @@ public class InternalToolTests : GameTest
 		foreach (var shown in new [] { syringe.Pullar, syringe.Filler, syringe.NextTool })
 			shown.SetActive (true);
 		syringe.NextTool.transform.position = new Vector3 (8f, 0f);
-		foreach (var i in new [] { 0, 0, 1, 2 }) {
+		// The tip touches wounds 0 and 1 at once, yet one drag drains one wound.
+		Child (syringe.Wounds, 1).transform.localPosition = new Vector3 (0.3f, -0.5f);
+		foreach (var (i, drained) in new [] { (0, 1), (1, 2), (1, 2), (2, 3) }) {
 			DragTo (syringe, Child (syringe.Wounds, i).transform.position);
-			Host.Run (1.3f);
+			Host.Run (1.4f);
 			Assert.Equal (0f, Child (syringe.Wounds, i).transform.localScale.x);
+			Assert.Equal (drained, Enumerable.Range (0, 4).Count (w => Child (syringe.Wounds, w).transform.localScale.x == 0f));
 		}
 		Assert.Equal (new Vector3 (0f, -4f), syringe.transform.position);
 		DragTo (syringe, Child (syringe.Wounds, 3).transform.position);
@@ -379,6 +382,8 @@ public class InternalToolTests : GameTest
 	[Fact]
 	public void FourVeinsPlacedBringTheEcgAndHeartAndResetTheCounter ()
 	{
+		// Left by an earlier visit that ended before the fourth vein.
+		GameManager.Instance.veinCounter = 2;
 		var veins = new DragVein [4];
 		for (int i = 0; i < 4; i++) {
 			var vein = veins [i] = Tool<DragVein> (i, -4f);

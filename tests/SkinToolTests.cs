@@ -159,6 +159,7 @@ public class SkinToolTests : GameTest
 		Host.Release ();
 		Assert.True (tissue.NextTool.activeSelf);
 		Assert.False (tissue.pbar.activeSelf);
+		Assert.False (tissue.button.GetComponent<ScaleTo> ().enabled);
 		Host.Run (1.1f);
 		Assert.Equal (-6.77f, tissue.Buttons.transform.GetChild (2).position.y);
 		Assert.Equal (-4.02f, tissue.Buttons.transform.GetChild (4).position.y);
